@@ -249,7 +249,7 @@ public class gameplay : MonoBehaviour
             Hide_PopUp(popupGameEnd);
             Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.trucktransport");
 			isLoading = true;
-            SceneManager.LoadScene("trucksel");
+            SceneManager.LoadScene("menu");
         }
         else if (name == "btnUnlockTruckYes")
         {
