@@ -144,7 +144,7 @@ public static class Scenes {
 		game.auButton = script.AddComponent<AudioSource>();
 
 		GameObject ui = Make("controlsUI", null);
-		ui.AddComponent<controls>().dispTime = Text("dispTime", ui, "00:00");
+		ui.AddComponent<controls>().dispTime = Text("dispTime", ui, "");
 		game.allBtns = Make("allBtns", ui.transform);
 
 		game.Trucks = new GameObject[CommonFunctions.totalPlayerTrucks];

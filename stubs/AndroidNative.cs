@@ -21,7 +21,7 @@ public class SA_Singleton<T> where T : new() {
 	}
 }
 
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GADBannerSize { SMART_BANNER }
 
 public class AndroidAdMobController {
 	bool interstitialLoaded;

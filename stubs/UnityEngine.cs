@@ -353,7 +353,7 @@ namespace UnityEngine
 		public static void DeleteAll() { Prefs.Clear(); Save(); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+	public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
@@ -383,7 +383,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { LowerCenter }
 }
 
 namespace UnityEngine.SceneManagement
@@ -399,5 +399,5 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.UI
 {
-	public class Text : Component { public string text; }
+	public class Text : Component { }
 }

@@ -161,11 +161,13 @@ public class JobTests : Play {
 	public void TheFinishClearsTheLevel () {
 		Gameplay(0, 0);
 		Finish(10);
+		Assert.Equal("Time - 00:00", Text("popupLevelCleared/tmTime"));
 		Assert.Equal("Level Score\n1150", Text("popupLevelCleared/tmLevelScore"));
 		Assert.Equal("Total Score\n1150", Text("popupLevelCleared/tmTotalScore"));
 		Assert.Equal("no", PlayerPrefs.GetString("level1player0locked"));
 		Assert.Equal("yes", CommonFunctions.getGameDictionaryData("level1player1locked"));
 		Assert.Equal("lightred", GameObject.Find("goEndLight1").GetComponent<Renderer>().material.name);
+		Assert.False(GameObject.Find("bgMusic").GetComponent<AudioSource>().isPlaying);
 		Assert.DoesNotContain("Advertisement.Show", Output);
 		Wait(3);
 		Assert.Equal(1, GameObject.Find("popupLevelCleared").transform.localScale.y);
