@@ -48,7 +48,8 @@ public static class Program {
 				break;
 			case "look":
 				if (words.Length > 1) {
-					Look(GameObject.Find(words[1]).transform, 0);
+					GameObject go = GameObject.Find(words[1]);
+					if (go == null) Console.WriteLine("look " + words[1] + ": no active object of that name"); else Look(go.transform, 0);
 				} else {
 					foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>()) {
 						if (t.parent == null) Look(t, 0);
