@@ -63,13 +63,14 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// One active object a line, indented by depth: name, position of a root object, scale when not
-	/// 1, TextMesh text, material name and colour alpha.
+	/// One active object a line, indented by depth: name, position of a root object or local position
+	/// of a child when not (0, 0, 0), scale when not 1, TextMesh text, material name and colour alpha.
 	/// </summary>
 	static void Look (Transform t, int depth) {
 		if (!t.gameObject.activeInHierarchy) return;
 		string line = new string(' ', depth * 2) + t.name;
 		if (t.parent == null) line += " " + t.position;
+		else if (t.localPosition.x != 0 || t.localPosition.y != 0 || t.localPosition.z != 0) line += " " + t.localPosition;
 		if (t.localScale.x != 1 || t.localScale.y != 1 || t.localScale.z != 1) line += " scale " + t.localScale;
 		TextMesh tm = t.GetComponent<TextMesh>();
 		if (tm != null) line += " \"" + tm.text.Replace("\n", "\\n") + "\"";
