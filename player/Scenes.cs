@@ -88,7 +88,8 @@ public static class Scenes {
 		menu.goTruckName = Text("goTruckName", null, "").gameObject;
 		menu.goTruckName.transform.localPosition = new Vector3(0, -20, 0);
 
-		menu.goLevelSelUI = Inactive("goLevelSelUI", null);
+		menu.goLevelSelUI = Inactive("goLevelSelUI", cam.transform);
+		menu.goLevelSelUI.transform.localPosition = new Vector3(0, 0, 20);
 		menu.trBtnNextLevel = Button("btnNextLevel", menu.goLevelSelUI).transform;
 		menu.trBtnPrevLevel = Button("btnPrevLevel", menu.goLevelSelUI).transform;
 		menu.levelPages = new GameObject[CommonFunctions.totalLevelPages];

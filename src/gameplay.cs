@@ -335,26 +335,27 @@ public class gameplay : MonoBehaviour
         }
 
         // The elapsed time is truncated to whole seconds. At or above the target time, the run
-        // earns exactly the target score.
+        // earns exactly the target score. More than 15%, 10% or 5% under it, the score gains 75%,
+        // 65% or 55%.
         if ((int)objControls.tsTotalTime.TotalSeconds >= targetTime)
         {
             availScore = targetScore;
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds > targetTime + (int)(targetTime * 0.05f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds < targetTime - (int)(targetTime * 0.15f))
         {
             availScore = targetScore + (int)(targetScore * 0.75f);
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds > targetTime + (int)(targetTime * 0.1f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds < targetTime - (int)(targetTime * 0.1f))
         {
             availScore = targetScore + (int)(targetScore * 0.65f);
         }
-        else if ((int)objControls.tsTotalTime.TotalSeconds > targetTime + (int)(targetTime * 0.15f))
+        else if ((int)objControls.tsTotalTime.TotalSeconds < targetTime - (int)(targetTime * 0.05f))
         {
             availScore = targetScore + (int)(targetScore * 0.55f);
         }
         else
         {
-            // Under the target time the score gains 15%, so 700 becomes 805.
+            // Up to 5% under the target time the score gains 15%, so 700 becomes 805.
             availScore = targetScore + (int)(targetScore * 0.15f);
         }
 

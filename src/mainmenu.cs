@@ -539,7 +539,7 @@ public class mainmenu : MonoBehaviour {
             ScreenStatus = screenStatus.LevelSel;
             
             SetLevels();
-            setNextPrevBtns(0);
+            setNextPrevBtns(nextPage);
 
             // The truck UI grows to scale 20 as it leaves. gopos1 scales it back to 1 so it looks
             // normal the next time it is shown.
@@ -901,7 +901,7 @@ public class mainmenu : MonoBehaviour {
     /// </summary>
     void showNextPage(int pageNo)
     {
-        iTween.MoveTo(levelPages[pageNo], iTween.Hash("x", 0, "time", 0.3, "easetype", iTween.EaseType.linear, "ignoretimescale", true));
+        iTween.MoveTo(levelPages[pageNo], iTween.Hash("x", 0, "time", 0.3, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "islocal", true));
         setNextPrevBtns(pageNo);
     }
 

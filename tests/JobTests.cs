@@ -68,7 +68,7 @@ public class JobTests : Play {
 		Tap("btnNextLevel");
 		Wait(1);
 		Assert.True(Shown("btnPrevLevel"));
-		Assert.Equal(0, GameObject.Find("levelPage1").transform.position.x);
+		Assert.Equal(0, GameObject.Find("levelPage1").transform.localPosition.x);
 		Tap("btnBackLevel");
 		Wait(2.5f);
 		Assert.True(Shown("goTruckSelUI"));
@@ -137,10 +137,10 @@ public class JobTests : Play {
 		Gameplay(0, 0);
 		Finish(10);
 		Assert.Contains("Google Play connected", Output);
-		Assert.Contains("Google Play score 1150 submitted", Output);
+		Assert.Contains("Google Play score 1750 submitted", Output);
 		Menu();
 		Tap("btnLeaderboard");
-		Assert.Contains("YOUR_LEADERBOARD_ID 1150", Output);
+		Assert.Contains("YOUR_LEADERBOARD_ID 1750", Output);
 	}
 
 	[Fact]
@@ -162,8 +162,8 @@ public class JobTests : Play {
 		Gameplay(0, 0);
 		Finish(10);
 		Assert.Equal("Time - 00:00", Text("popupLevelCleared/tmTime"));
-		Assert.Equal("Level Score\n1150", Text("popupLevelCleared/tmLevelScore"));
-		Assert.Equal("Total Score\n1150", Text("popupLevelCleared/tmTotalScore"));
+		Assert.Equal("Level Score\n1750", Text("popupLevelCleared/tmLevelScore"));
+		Assert.Equal("Total Score\n1750", Text("popupLevelCleared/tmTotalScore"));
 		Assert.Equal("no", PlayerPrefs.GetString("level1player0locked"));
 		Assert.Equal("yes", CommonFunctions.getGameDictionaryData("level1player1locked"));
 		Assert.Equal("lightred", GameObject.Find("goEndLight1").GetComponent<Renderer>().material.name);
@@ -223,7 +223,7 @@ public class JobTests : Play {
 	public void AfterTheLastLevelTheGameEndPopupLeadsToTheMenu (string button, string shown) {
 		Gameplay(44, 0);
 		Finish(10);
-		Tap("btnLCNext", button);
+		Tap("btnUnlockTruckYes", "btnLCNext", button);
 		Wait(3);
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.True(Shown(shown));
@@ -231,6 +231,9 @@ public class JobTests : Play {
 	}
 
 	[Theory]
+	[InlineData(0, 22, 1750)]
+	[InlineData(0, 24, 1650)]
+	[InlineData(0, 25, 1550)]
 	[InlineData(0, 26, 1150)]
 	[InlineData(0, 27, 1000)]
 	[InlineData(1, 28, 1265)]
@@ -253,7 +256,7 @@ public class JobTests : Play {
 		Finish(10);
 		Restart();
 		LevelSelection(0);
-		Assert.Equal("Total Score\n1150", Object.FindObjectsOfType<mainmenu>()[0].tmTotalScore.text);
+		Assert.Equal("Total Score\n1750", Object.FindObjectsOfType<mainmenu>()[0].tmTotalScore.text);
 		Assert.False(Shown("1/lock"));
 	}
 }
