@@ -151,7 +151,6 @@ public class gameplay : MonoBehaviour
 		if(isLoading)
 			return;
 		var targetGO = source.TouchCollider.gameObject;
-		string name = source.TouchCollider.name;
 		
 		animPunchScale(targetGO, 0.5f);
 		auButton.Play ();

@@ -236,8 +236,6 @@ public class mainmenu : MonoBehaviour {
 
     public void processButtonsLevelDown(ObserverTouch source)
     {
-        string thisColliderName = source.TouchCollider.name;
-
         GameObject thisGO = source.TouchCollider.gameObject;
 
         if (isLoading || isAnimat) return;
@@ -404,8 +402,6 @@ public class mainmenu : MonoBehaviour {
 
     public void processButtonsDown(ObserverTouch source)
     {
-        string thisColliderName = source.TouchCollider.name;
-
         GameObject thisGO = source.TouchCollider.gameObject;
 
         if (isLoading || isAnimat) return;
