@@ -125,7 +125,7 @@ public class gameplay : MonoBehaviour
         Trucks[mainmenu.selectedCar].transform.rotation = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/_startpos").transform.localRotation;
         SmoothFollow.target = Trucks[mainmenu.selectedCar].transform;
 
-        GameObject goFinishPos = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/endpos").gameObject;
+        GameObject goFinishPos = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/endpos");
         finishPos.transform.position = goFinishPos.transform.position;
         finishPos.transform.rotation = goFinishPos.transform.rotation;
 		Debug.Log("Tracks" + Trucks[mainmenu.selectedCar]);

@@ -120,7 +120,7 @@ public class mainmenu : MonoBehaviour {
 
         if (!PlayerPrefs.HasKey("GameSound")) PlayerPrefs.SetInt("GameSound", 1);
 
-        blnSound = (PlayerPrefs.GetInt("GameSound") == 1) ? true : false;
+        blnSound = PlayerPrefs.GetInt("GameSound") == 1;
 
         if (blnSound)
         {
@@ -717,12 +717,12 @@ public class mainmenu : MonoBehaviour {
             // int.Parse throws if the stored unlock value is not an integer.
             truckunlockscore = int.Parse(CommonFunctions.getGameDictionaryData("playertruck" + carindex + "unlockvalue"));
 
-            goUnlockTruckMsg.gameObject.SetActive(true);
+            goUnlockTruckMsg.SetActive(true);
             StartCoroutine("ShowUnlockUI", carNum);
         }
         else if (CommonFunctions.getGameDictionaryData("playertruck" + carNum + "locked") == "no")
         {
-            goUnlockTruckMsg.gameObject.SetActive(false);
+            goUnlockTruckMsg.SetActive(false);
             trBtnGo.gameObject.SetActive(true);
             // Puts the message back at its off-screen start, so the next slide-in begins from
             // there.
