@@ -32,9 +32,9 @@ public class FPSCounter : MonoBehaviour {
 	void Update () {
 		++frames;
 		// Real time is used so the reading does not depend on Time.timeScale.
-		float selectRealTime = Time.realtimeSinceStartup;
-		float deltaRealTime = selectRealTime-lastSample;
-		lastSample = selectRealTime;
+		float realTimeNow = Time.realtimeSinceStartup;
+		float deltaRealTime = realTimeNow-lastSample;
+		lastSample = realTimeNow;
 
 		timeleft -= deltaRealTime;
 		// Sums instant FPS per frame; dividing by frames gives the mean, e.g. 60 frames at 1/60 s
