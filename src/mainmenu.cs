@@ -62,10 +62,10 @@ public class mainmenu : MonoBehaviour {
     public Material matsoundoff;
 
     /// <summary>
-    /// Fixed at 5 trucks by 3 wall panels, so CloseAllDoors expects goTrucksSel to hold at most 5
-    /// entries.
+    /// One row per truck by 3 wall panels, so CloseAllDoors expects goTrucksSel to hold at most
+    /// totalPlayerTrucks entries.
     /// </summary>
-    public GameObject[,] goWall=new GameObject[5,3];
+    public GameObject[,] goWall=new GameObject[CommonFunctions.totalPlayerTrucks,3];
 
     int cash;
     int carunlockbullet;
