@@ -70,7 +70,7 @@ public class mainmenu : MonoBehaviour {
     int cash;
     int carunlockbullet;
     
-    int tmscore;
+    int totalScore;
 
     public TextMesh tmTotalScore;
     public TextMesh tmUnlockscore;
@@ -169,9 +169,9 @@ public class mainmenu : MonoBehaviour {
 	
     void Start()
     {
-              tmscore = PlayerPrefs.GetInt("totalscore");
+              totalScore = PlayerPrefs.GetInt("totalscore");
 
-              tmTotalScore.text = "Total Score\n" + tmscore;
+              tmTotalScore.text = "Total Score\n" + totalScore;
             Debug.Log(PlayerPrefs.GetInt("totalscore"));
        	 
         foreach (ObserverCollider thisCollider in allColliders)
